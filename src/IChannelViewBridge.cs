@@ -1,5 +1,7 @@
 namespace Cyrofen.Painter.Framework.Win.Assembly
 {
+    using Documents;
+
     /// <summary>
     /// Items are addressed by native handle values rather than by list position, so an ID stays
     /// valid when the list is reordered.

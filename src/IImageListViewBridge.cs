@@ -1,5 +1,7 @@
 namespace Cyrofen.Painter.Framework.Win.Assembly
 {
+    using Documents;
+
     /// <summary>
     /// Items are addressed by native handle values, in the same way as in the channel view.
     /// </summary>
