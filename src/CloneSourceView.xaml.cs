@@ -5,6 +5,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
     using System.CodeDom.Compiler;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Data;
 
     public interface ICloneSourceViewBridge : IFrameworkObjectBridge
     {
@@ -29,6 +30,9 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
             InitializeComponent();
 
             FrameworkDataBindingHelper.InitializeBindings(this, _objectBridge);
+
+            // The list shows the bridge's Items, CloneSourceItemViewModels that the core fills.
+            lbCloneSourceView.SetBinding(ItemsControl.ItemsSourceProperty, new Binding { Source = _objectBridge, Path = new PropertyPath("Items"), Mode = BindingMode.OneWay });
 
             lbCloneSourceView.SelectionChanged += lbCloneSourceView_SelectionChanged;
         }

@@ -2,6 +2,7 @@ using Cyrofen.Painter.Framework.Win.Assembly.Utility.Interop;
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -35,6 +36,9 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
             this.Background = new SolidColorBrush(mBridge.PaletteBackgroundColor);
 
             Utility.FrameworkDataBindingHelper.InitializeBindings(this, mBridge);
+
+            // The list shows the bridge's Items, RecentItems that the core fills.
+            this.recentItemListView.SetBinding(ItemsControl.ItemsSourceProperty, new Binding { Source = mBridge, Path = new PropertyPath("Items"), Mode = BindingMode.OneWay });
 
             // Attach callback for list selection change event
             this.recentItemListView.SelectionChanged += this.onSelectionChanged; 
