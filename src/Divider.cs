@@ -53,6 +53,14 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 		
 		void Divider_Loaded(object sender, RoutedEventArgs e)
 		{
+			// A reload builds the shapes anew, so those of an earlier load are taken off first.
+			for(ushort i = 0; i < 4; ++i)
+			{
+				if(mShapes[i] != null)
+					Children.Remove(mShapes[i]);
+				mShapes[i] = null;
+			}
+
 			// A zero stroke width starts the divider hidden.
 			Visibility = mThis.StrokeWidth > 0 ? Visibility.Visible : Visibility.Hidden;
 			
@@ -104,16 +112,16 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 					case DividerOrientationType.eHorizontal:
 						lLine.X1 = lOffset;
 						lLine.Y1 = Height/2; 
-						// The end point subtracts the full stroke, so with width 100 and stroke 4
-						// the line runs from 2 to 96.
-						lLine.X2 = Width - 2*lOffset;
+						// Both ends are inset by half the stroke, so with width 100 and stroke 4
+						// the line runs from 2 to 98.
+						lLine.X2 = Width - lOffset;
 						lLine.Y2 = Height/2;
 						break;
 					case DividerOrientationType.eVertical:
 						lLine.X1 = Width/2; 
 						lLine.Y1 = lOffset;
 						lLine.X2 = Width/2;
-						lLine.Y2 = Height - 2*lOffset;
+						lLine.Y2 = Height - lOffset;
 						break;
 					}
 				}

@@ -141,7 +141,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
             });
 
             // Fires for any of the bindings above, so each update redraws that curve and refreshes
-            // the handles.
+            // the handles. A reload hooks it once more, so the earlier hook is taken off first.
+            this.TargetUpdated -= this.TargetUpdatedEvent;
             this.TargetUpdated += this.TargetUpdatedEvent;
         }
 
@@ -165,9 +166,10 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
             }
 
             PointCollection blackLinePointColl = new PointCollection();
-            // A diagonal from bottom-left to top-right, the identity reference line.
-            blackLinePointColl.Add(new Point(0, inHeight));
-            blackLinePointColl.Add(new Point(inWidth, 0));
+            // A diagonal from bottom-left to top-right across the control's size, the identity
+            // reference line.
+            blackLinePointColl.Add(new Point(0, this.RGBCurveLine.Height));
+            blackLinePointColl.Add(new Point(this.RGBCurveLine.Width, 0));
             this.Name_BlackLine.Points = blackLinePointColl;
         }
 

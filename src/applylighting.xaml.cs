@@ -97,7 +97,9 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
             m_heigth = height;
             m_width = width;
             if (ptr == System.IntPtr.Zero || width == 0 || height == 0) {
-            // With no image, a blank 400x300 bitmap fills the whole area.
+            // With no image, a blank 400x300 bitmap fills the whole area, and its size is stored.
+            m_heigth = MAX_HEIGTH;
+            m_width = MAX_WIDTH;
             mWritableSource = new WriteableBitmap(400, 300, 96, 96, PixelFormats.Bgra32, null);
         }
         else{  if (mWritableSource == null || width != mWritableSource.Width || height != mWritableSource.Height) {
@@ -224,6 +226,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
         
         private void ApplyLighting_Loaded(object sender, RoutedEventArgs e) {
            // The handler is attached to the parent so Delete is seen before any child handles it.
+           // A reload attaches it once more, so the earlier one is taken off first.
+           Keyboard.RemovePreviewKeyDownHandler(this.Parent, KeyDownHandler);
            Keyboard.AddPreviewKeyDownHandler(this.Parent, KeyDownHandler);
 
 

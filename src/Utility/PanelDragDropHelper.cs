@@ -107,6 +107,17 @@ namespace Cyrofen.Painter.Framework.Win.Assembly.Utility
             }
         }
 
+        protected override void UnregisterDragSourceEvents(UIElement obj)
+        {
+            base.UnregisterDragSourceEvents(obj);
+
+            if (obj != null)
+            {
+                obj.GiveFeedback -= GiveFeedback;
+                obj.QueryContinueDrag -= QueryContinueDrag;
+            }
+        }
+
         /// <summary>
         /// This is a DependencyProperty. IsPanelDropTarget controls whether
         /// the given UIElement is a valid drop location for drop events.
@@ -198,7 +209,9 @@ namespace Cyrofen.Painter.Framework.Win.Assembly.Utility
                     dockingAreas |= DockingArea.Right;
                 }
 
-                DockIndicator.Instance.Update(cursorAbsPoint, dockingAreas);
+                // Kept so that DisposeDragVisual closes it when the drag ends.
+                mDockIndicator = DockIndicator.Instance;
+                mDockIndicator.Update(cursorAbsPoint, dockingAreas);
             }
         }
         #endregion
@@ -266,12 +279,13 @@ namespace Cyrofen.Painter.Framework.Win.Assembly.Utility
         protected override void ProcessDragDropResult(DragDropEffects result, PanelTabItem draggedObject, object dropTarget, DropInsertionPoint insertionPoint, System.Windows.Point location)
         {
             // Only a completed move onto a real target goes through normal handling; anything
-            // else, including a cancel, is treated as a drop on the desktop at the cursor.
+            // else but a cancel is treated as a drop on the desktop at the cursor, and a cancel
+            // leaves the tab where it was.
             if (result == DragDropEffects.Move && dropTarget != null)
             {
                 base.ProcessDragDropResult(result, draggedObject, dropTarget, insertionPoint, location);
             }                
-            else
+            else if (!_operationCancelled)
             {
                 System.Windows.Point cursorIndep = DPI.instance.GetCursorPos();
 
