@@ -92,8 +92,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Handles the Loaded event of the RGBCurve control.
         /// </summary>
-        /// <param date="sender">The source of the event.</param>
-        /// <param date="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void RGBCurve_Loaded(object sender, RoutedEventArgs e)
         {
             BindingOperations.SetBinding(this, RGBCurve.RedLineProperty, new Binding()
@@ -176,8 +176,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Called when [pick curve].
         /// </summary>
-        /// <param date="sender">The source of the event.</param>
-        /// <param date="e">The <see cref="MouseButtonEventArgs"/> instance containing the event data.</param>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="MouseButtonEventArgs"/> instance containing the event data.</param>
         private void OnPick_Curve(object sender, MouseButtonEventArgs e)
         {
             if (sender is Polygon)
@@ -191,7 +191,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Gets the color of the line points.
         /// </summary>
-        /// <param date="color">The color.</param>
+        /// <param name="color">The color.</param>
         /// <returns></returns>
         private List<double> GetLinePoints(Color color)
         {
@@ -223,7 +223,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Draws the line.
         /// </summary>
-        /// <param date="color">color type</param>
+        /// <param name="color">color type</param>
         private void DrawLine(string color)
         {
             if (colors.ContainsKey(color))
@@ -278,8 +278,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Paints the touch points.
         /// </summary>
-        /// <param date="points">The points.</param>
-        /// <param date="brush">The brush.</param>
+        /// <param name="points">The points.</param>
+        /// <param name="brush">The brush.</param>
         private void PaintTouchPoints(List<double> points, Brush brush)
         {
             var touchPointList = new List<PointCollection>();
@@ -327,9 +327,9 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Drawings the points.
         /// </summary>
-        /// <param date="touchPoints">The touch points.</param>
-        /// <param date="brush">The brush.</param>
-        /// <param date="polygons">The polygons.</param>
+        /// <param name="touchPoints">The touch points.</param>
+        /// <param name="brush">The brush.</param>
+        /// <param name="polygons">The polygons.</param>
         private void DrawingPoints(List<PointCollection> touchPoints, Brush brush, List<Polygon> polygons)
         {
             // Polygons are rebuilt only when the count changes; otherwise the existing ones are

@@ -93,8 +93,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         /// <summary>
         /// Event handler for GiveFeedback event. It sets the mouse cursor
         /// </summary>
-        /// <param date="sender">The sender.</param>
-        /// <param date="e">The <see cref="GiveFeedbackEventArgs"/> instance containing the event data.</param>
+        /// <param name="sender">The sender.</param>
+        /// <param name="e">The <see cref="GiveFeedbackEventArgs"/> instance containing the event data.</param>
         private void OnGiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
             // Marking the event handled stops the default drag cursors from overriding the custom
