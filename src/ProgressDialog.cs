@@ -61,7 +61,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 
             var windowCreatedEvent = new AutoResetEvent(false);
 
-            var task = new Thread(() =>
+            var thread = new Thread(() =>
             {
                 // Make sure progress window runs in its own thread so that it behave like modeless window
                 SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher));
@@ -83,10 +83,10 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 
             // WPF windows require an STA thread; starting without this would throw when the window
             // is created.
-            task.SetApartmentState(ApartmentState.STA);
-            task.Name = "Progress Wnd";
-            task.Priority = ThreadPriority.Normal;
-            task.Start();
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Name = "Progress Wnd";
+            thread.Priority = ThreadPriority.Normal;
+            thread.Start();
 
             // Blocks the caller until the window exists, so progressWnd is set before any Begin or
             // Update call reads it.

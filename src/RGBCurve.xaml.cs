@@ -182,9 +182,9 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         {
             if (sender is Polygon)
             {
-                Point coodletRGBCurve = e.GetPosition(this);
+                Point position = e.GetPosition(this);
                 // Coordinates are truncated to whole pixels before being sent to the bridge.
-                this._objectBridge.PickCurveLine((int)coodletRGBCurve.X, (int)coodletRGBCurve.Y);
+                this._objectBridge.PickCurveLine((int)position.X, (int)position.Y);
             }
         }
 

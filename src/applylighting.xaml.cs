@@ -255,8 +255,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
 
             // remove
             for (int i = 0; i < dragCanvas.Children.Count; i++) {
-                Firefly style = fireflys.Find(ByUID(dragCanvas.getAt(i).m_ID));
-                if (style == null) {
+                Firefly firefly = fireflys.Find(ByUID(dragCanvas.getAt(i).m_ID));
+                if (firefly == null) {
                     dragCanvas.Children.RemoveAt(i);
                     // Removing shifts the following children, so the scan restarts from the start.
                     i = -1;
@@ -293,8 +293,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
         }
 
         private static Predicate<Firefly> ByUID(int id) {
-            return delegate(Firefly controll) {
-                return controll.m_id == id;
+            return delegate(Firefly firefly) {
+                return firefly.m_id == id;
             };
         }
 
@@ -306,10 +306,10 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
         private List<Firefly> convertContent(string content) {
             List<Firefly> list = new List<Firefly>();
 
-            string[] coucou = content.Split('|');
-            for (int i = 0; i < coucou.Length; i++) {
-                if (coucou[i].Length != 0) {
-                    string[] arr = coucou[i].Split(';');
+            string[] entries = content.Split('|');
+            for (int i = 0; i < entries.Length; i++) {
+                if (entries[i].Length != 0) {
+                    string[] arr = entries[i].Split(';');
 
                     try {
 

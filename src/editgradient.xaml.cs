@@ -186,16 +186,16 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 		{
 			try
 			{
-				List<string> input2 = input.Split(PIPE).ToList();
-				if (input2.Count != 5)
+				List<string> fields = input.Split(PIPE).ToList();
+				if (fields.Count != 5)
 					return; // Exception
 				// Each integer holds a packed 0xRRGGBB colour; 16711680, 65280 and 255 mask red,
 				// green and blue. Example: 16744448 gives R=255, G=128, B=0.
-				List<Color> colors = input2[0].Split(semicolon, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).Select(x => Color.FromRgb((byte)((x & 16711680) >> 16), (byte)((x & 65280) >> 8), (byte)((x & 255)))).ToList();
-				List<int> positions = input2[1].Split(semicolon, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
-				List<Color> sliderColors = input2[2].Split(semicolon, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).Select(x => Color.FromRgb((byte)((x & 16711680) >> 16), (byte)((x & 65280) >> 8), (byte)((x & 255)))).ToList();
-				int selectedSlider = int.Parse(input2[3].Trim(semicolon));
-				int selectedIndicator = int.Parse(input2[4].Trim(semicolon));
+				List<Color> colors = fields[0].Split(semicolon, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).Select(x => Color.FromRgb((byte)((x & 16711680) >> 16), (byte)((x & 65280) >> 8), (byte)((x & 255)))).ToList();
+				List<int> positions = fields[1].Split(semicolon, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+				List<Color> sliderColors = fields[2].Split(semicolon, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).Select(x => Color.FromRgb((byte)((x & 16711680) >> 16), (byte)((x & 65280) >> 8), (byte)((x & 255)))).ToList();
+				int selectedSlider = int.Parse(fields[3].Trim(semicolon));
+				int selectedIndicator = int.Parse(fields[4].Trim(semicolon));
 
 				// Update the gradient
 				for (int i = 0; i < 360; i++)
