@@ -3,7 +3,6 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
     using System;
     using System.ComponentModel;
     using System.Windows.Media;
-    using System.CodeDom.Compiler;
 
     using Cyrofen.Painter.Framework.Win.Assembly.CustomControls;
     using Cyrofen.Painter.Framework.Win.Assembly.Utility;

@@ -2,7 +2,6 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 {
     using Cyrofen.Painter.Framework.Win.Assembly.Utility;
 
-    using System.CodeDom.Compiler;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Data;
@@ -18,7 +17,6 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
         void SetSelected(System.IntPtr itemID, bool visible);
     }
 
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
     public partial class CloneSourceView : UserControl
     {
         protected ICloneSourceViewBridge _objectBridge;

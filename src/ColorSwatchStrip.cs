@@ -116,7 +116,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 				if (lSwatchIndex != null)
 				{
 					// Either Ctrl key held during the click is passed on as the second argument.
-					mBridge.onSwatchMouseDown(lSwatchIndex.index, (Keyboard.IsKeyDown(Key.RightCtrl) || Keyboard.IsKeyDown(Key.LeftCtrl)) ? true : false);
+					mBridge.onSwatchMouseDown(lSwatchIndex.index, Keyboard.IsKeyDown(Key.RightCtrl) || Keyboard.IsKeyDown(Key.LeftCtrl));
 				}
 			}
 		}

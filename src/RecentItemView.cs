@@ -163,7 +163,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
                 if (mouseMovedDistance > dragDistance)
                 {
                     // Read before the blocking drag so the ID matches the item the drag began on.
-                    string uID = ((ILibraryViewBridge)this.mBridge).getLibraryItemUniqueId(this.recentItemListView.SelectedIndex);
+                    string uID = this.mBridge.getLibraryItemUniqueId(this.recentItemListView.SelectedIndex);
 
                     // Note: DoDragDrop is a blocking function, will wait until drag and drop finished 
                     DragDrop.DoDragDrop(this, this, DragDropEffects.All);

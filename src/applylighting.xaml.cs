@@ -138,7 +138,6 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
             // Moves are sent to the host as raw positions; the host sends back new content through
             // setUIContent rather than the marker being moved here.
             if (m_isMouseDown && m_selectedControl != null) {
-                System.Windows.Point point = e.GetPosition(m_selectedControl);
                 switch (m_activityToPerform) {
                     case ActivityType.DEFAULT:
                         break;
@@ -172,12 +171,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
             // A press away from every light, allowing a 16 pixel margin, asks the host to add a
             // light there.
             if (!isControlIntersectWithOthers(position)) {
-                
-                
-                double left = position.X;
-                double top = position.Y;
-
-                m_objectBridge.onControlAdd(left, top);
+                m_objectBridge.onControlAdd(position.X, position.Y);
 
             }
             else {

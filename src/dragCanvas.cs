@@ -9,13 +9,6 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
     public class DragCanvas : Canvas
     {
 
-        public DragCanvas()
-        {
-
-        }
-
-
-
         //------------------------------------------------ 
         // Finds an element within the Canvas, 
         // given its ID. 
@@ -48,9 +41,8 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 
         public LightingControl getAt(int i)
         {
-            System.Windows.UIElement element = Children[i];
             // A child that is not a LightingControl gives null here.
-            return element as LightingControl;
+            return Children[i] as LightingControl;
         }
 
         public void deselectAll()

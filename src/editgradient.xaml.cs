@@ -302,7 +302,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly
 					EditGradientIndicator indicator = indicators[i];
 					// Centres the 22-pixel indicator over the middle of its segment: stops at 0
 					// and 100 give 50 + 15 - 11 = 54.
-					indicator.SetValue(Canvas.LeftProperty, (double)((positions[i] + positions[i + 1]) / 2d + LEFT - 11));
+					indicator.SetValue(Canvas.LeftProperty, (positions[i] + positions[i + 1]) / 2d + LEFT - 11);
 					// Indicators start at Z 100 so they stay above every stop.
 					indicator.SetValue(Panel.ZIndexProperty, i + 100);
 					indicator.IsSelected = false;

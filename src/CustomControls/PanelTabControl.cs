@@ -101,52 +101,52 @@ namespace Cyrofen.Painter.Framework.Win.Assembly.CustomControls
         public int TabHeight
         {
             get { return (int)GetValue(TabHeightProperty); }
-            set { SetValue(TabHeightProperty, (int)value); }
+            set { SetValue(TabHeightProperty, value); }
         }
         public CornerRadius TabCornerRadius
         {
             get { return (CornerRadius)GetValue(TabCornerRadiusProperty); }
-            set { SetValue(TabCornerRadiusProperty, (CornerRadius)value); }
+            set { SetValue(TabCornerRadiusProperty, value); }
         }
         public CornerRadius PanelTabCornerRadius
         {
             get { return (CornerRadius)GetValue(PanelTabCornerRadiusProperty); }
-            set { SetValue(PanelTabCornerRadiusProperty, (CornerRadius)value); }
+            set { SetValue(PanelTabCornerRadiusProperty, value); }
         }
         public Brush InactiveTabBackgroundBrush
         {
             get { return (Brush)GetValue(InactiveTabBackgroundBrushProperty); }
-            set { SetValue(InactiveTabBackgroundBrushProperty, (Brush)value); }
+            set { SetValue(InactiveTabBackgroundBrushProperty, value); }
         }
         public Brush ActiveTabBackgroundBrush
         {
             get { return (Brush)GetValue(ActiveTabBackgroundBrushProperty); }
-            set { SetValue(ActiveTabBackgroundBrushProperty, (Brush)value); }
+            set { SetValue(ActiveTabBackgroundBrushProperty, value); }
         }
         public Brush ActiveTabTextBrush
         {
             get { return (Brush)GetValue(ActiveTabTextBrushProperty); }
-            set { SetValue(ActiveTabTextBrushProperty, (Brush)value); }
+            set { SetValue(ActiveTabTextBrushProperty, value); }
         }
         public Brush InactiveTabTextColorBrush
         {
             get { return (Brush)GetValue(InactiveTabTextColorBrushProperty); }
-            set { SetValue(InactiveTabTextColorBrushProperty, (Brush)value); }
+            set { SetValue(InactiveTabTextColorBrushProperty, value); }
         }
         public Brush CloseButtonNormalBrush
         {
             get { return (Brush)GetValue(CloseButtonNormalBrushProperty); }
-            set { SetValue(CloseButtonNormalBrushProperty, (Brush)value); }
+            set { SetValue(CloseButtonNormalBrushProperty, value); }
         }
         public Color CloseButtonOnHoverBrushColor
         {
             get { return (Color)GetValue(CloseButtonOnHoverBrushColorProperty); }
-            set { SetValue(CloseButtonOnHoverBrushColorProperty, (Color)value); }
+            set { SetValue(CloseButtonOnHoverBrushColorProperty, value); }
         }
         public Brush TabControlBackground
         {
             get { return (Brush)GetValue(TabControlBackgroundProperty); }
-            set { SetValue(TabControlBackgroundProperty, (Brush)value); }
+            set { SetValue(TabControlBackgroundProperty, value); }
         }
 
         #endregion

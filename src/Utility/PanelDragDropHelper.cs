@@ -96,14 +96,10 @@ namespace Cyrofen.Painter.Framework.Win.Assembly.Utility
 
             if (obj != null)
             {
-                UIElement e = obj as UIElement;
-                if (e != null)
-                {
-                    // Feedback and cancel handling apply only to drag sources, so they are hooked
-                    // here rather than on drop targets.
-                    e.GiveFeedback += GiveFeedback;
-                    e.QueryContinueDrag += QueryContinueDrag;
-                }
+                // Feedback and cancel handling apply only to drag sources, so they are hooked
+                // here rather than on drop targets.
+                obj.GiveFeedback += GiveFeedback;
+                obj.QueryContinueDrag += QueryContinueDrag;
             }
         }
 
@@ -412,7 +408,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly.Utility
                                 // Fills the area below the tab so transparent parts of the panel
                                 // render on a solid background.
                                 combinedGraphics.FillRectangle(backfillBrush, 0, panelBitmap.Height, 
-                                    (int)scaledStackWidth, (int)scaledStackHeight + 3);
+                                    scaledStackWidth, scaledStackHeight + 3);
                             }
 
                             // The panel starts one pixel up so its top edge overlaps the tab's
