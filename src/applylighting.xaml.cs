@@ -100,7 +100,7 @@ namespace Cyrofen.Painter.Framework.Win.Assembly {
             // With no image, a blank 400x300 bitmap fills the whole area, and its size is stored.
             m_heigth = MAX_HEIGTH;
             m_width = MAX_WIDTH;
-            mWritableSource = new WriteableBitmap(400, 300, 96, 96, PixelFormats.Bgra32, null);
+            mWritableSource = new WriteableBitmap((int)MAX_WIDTH, (int)MAX_HEIGTH, 96, 96, PixelFormats.Bgra32, null);
         }
         else{  if (mWritableSource == null || width != mWritableSource.Width || height != mWritableSource.Height) {
             mWritableSource = new WriteableBitmap(width, height, 96, 96, PixelFormats.Bgra32, null);
